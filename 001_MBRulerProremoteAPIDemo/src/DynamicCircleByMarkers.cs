@@ -76,8 +76,7 @@ namespace MB_RulerPro_remote_API_Demo
             m_PointB = GetMarkerPointByName(m_PointBName);
             m_PointC = GetMarkerPointByName(m_PointCName);
 
-            if ((m_remoteAPI.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.ePRO) ||
-                (m_remoteAPI.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.eProDemo))
+            if (m_remoteAPI.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.Pro)
             {
                 // All three markers are needed; if any is missing the circle is deleted instead of
                 // drawn from a stale point.
@@ -103,7 +102,7 @@ namespace MB_RulerPro_remote_API_Demo
                     m_Circle.PointOnCircle[2].Screen.Y = m_PointC.P.Screen.Y;
 
                     // set circle appearance
-                    m_Circle.Mode = FenveNix.IxveMex.MeasureInstruments.CircleBase.eMode.eStatic;
+                    m_Circle.Mode = FenveNix.IxveMex.MeasureInstruments.CircleBase.eMode.Normal;
                     m_Circle.ColorLine = Color.Blue;
                     // The label is placed at the circle's current center, read after the three
                     // points are set above.
@@ -118,7 +117,7 @@ namespace MB_RulerPro_remote_API_Demo
                     // Only a new circle is created; an existing one was changed in place through
                     // the reference GetCircleByExtID returned.
                     if (IsNewCircle)
-                        m_Circle.CreateNew(Coordinate.eType.eScreen);
+                        m_Circle.CreateNew(Coordinate.eType.Screen);
                 }
                 else // delete circle
                 {
@@ -176,7 +175,7 @@ namespace MB_RulerPro_remote_API_Demo
                         m_Triangle[i].Enabled = false;   // lock for further movement
 
                         if (IsNewLine)
-                            m_Triangle[i].CreateNew(Coordinate.eType.eScreen);
+                            m_Triangle[i].CreateNew(Coordinate.eType.Screen);
                     }
                 }
                 else // delete all lines

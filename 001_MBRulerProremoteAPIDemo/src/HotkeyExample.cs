@@ -53,7 +53,7 @@ namespace MB_RulerPro_remote_API_Demo
             {
                 case (int)(CmdID_MeasureLine):
                     FenveNix.IxveMex.MeasureInstruments.MeasureInstrument.StartSinglePointDefinitionMode(m_remoteAPI, 
-                        FenveNix.IxveMex.MeasureInstruments.MeasureInstrument.eType.eSingleLine,
+                        FenveNix.IxveMex.MeasureInstruments.MeasureInstrument.eType.SingleLine,
                         "Hotkey: Step by Step", 
                         "ExtID4" + DateTime.Now.Ticks.ToString());
                     return true;    

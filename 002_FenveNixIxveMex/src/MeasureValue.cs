@@ -34,6 +34,14 @@ namespace FenveNix.IxveMex
 			set { m_Unit = value; }
 		}
 		/// <summary>
+		/// Constructor for a value of 0 without unit
+		/// </summary>
+		/// <remarks></remarks>
+		public MeasureValue()
+			: this(0d, "")
+		{
+		}
+		/// <summary>
 		/// Constructor
 		/// </summary>
 		/// <param name="value">Numerical value for the measurement</param>

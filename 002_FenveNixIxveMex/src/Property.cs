@@ -14,6 +14,17 @@ namespace FenveNix.IxveMex
     /// </summary>
     internal static class Property
     {
+        #region Constants
+        /// <summary>
+        /// Separates a tag's name from its value, as in "Mode=change".
+        /// </summary>
+        public const string KVsetter = "=";
+        /// <summary>
+        /// Separates the tags of a command, as in "OVERLAYOBJECT|Mode=change|...".
+        /// </summary>
+        public const string KVdelimiter = "|";
+        #endregion
+
         #region Has Tag
         public static bool HasTag(string[] List, string SectionName)
         {

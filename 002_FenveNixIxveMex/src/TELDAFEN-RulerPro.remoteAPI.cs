@@ -5,9 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using WinAPI; 
-using WinAPI.IniFiles;
 
-using MemoryMappedF;
 
 using FenveNix.IxveMex;
 using FenveNix.IxveMex.MeasureInstruments;

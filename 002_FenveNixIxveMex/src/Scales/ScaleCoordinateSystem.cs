@@ -184,7 +184,7 @@ namespace FenveNix.IxveMex.Scales
         public ScaleCoordinateSystem(IxveMexRemoteAPI Parent)
             : base(Parent)
         {
-            m_Type = eType.CoordinateSystem;
+            m_Type = eType.CoordinateSystem2;
 
             m_Origin = new ScreenCoordinate(null, 0, 0, 0, 0);
             m_X1 = new ScreenCoordinate(null, 0, 0, 0, 0);

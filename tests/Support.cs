@@ -1,0 +1,152 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using FenveNix.IxveMex;
+using Xunit;
+
+// The tests share the shared memory files and the X display.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// What the tests share: the message loop, the shared memory files and the tool's stand-in.
+    /// </summary>
+    static class Support
+    {
+        public const string OutData = "/dev/shm/TELDAFEN-RulerPro-OutData";
+        public const string InData = "/dev/shm/TELDAFEN-RulerPro-InData";
+
+        /// <summary>
+        /// Runs the message loop until the condition holds or the time is up.
+        /// </summary>
+        public static bool Pump(Func<bool> until, int milliseconds = 5000)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!until())
+            {
+                if (watch.ElapsedMilliseconds > milliseconds)
+                    return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        public static void Pump(int milliseconds)
+        {
+            Pump(() => false, milliseconds);
+        }
+
+        /// <summary>
+        /// No tool: neither shared memory file exists.
+        /// </summary>
+        public static void NoTool()
+        {
+            File.Delete(OutData);
+            File.Delete(InData);
+        }
+
+        /// <summary>
+        /// Writes a NUL-terminated text into a 1 MiB shared memory file, as the tool does.
+        /// </summary>
+        public static void Write(string file, string text)
+        {
+            using (FileStream stream = new FileStream(file, FileMode.OpenOrCreate, FileAccess.Write))
+            {
+                stream.SetLength(1 << 20);
+                byte[] bytes = Encoding.UTF8.GetBytes(text + "\0");
+                stream.Write(bytes, 0, bytes.Length);
+            }
+        }
+
+        public static string Read(string file)
+        {
+            string text = Encoding.UTF8.GetString(File.ReadAllBytes(file));
+            return text.Substring(0, text.IndexOf('\0'));
+        }
+
+        /// <summary>
+        /// The library with no tool running and an empty InData, for reading what it sends.
+        /// </summary>
+        public static IxveMexRemoteAPI Offline()
+        {
+            NoTool();
+            Write(InData, "");
+            return new IxveMexRemoteAPI();
+        }
+
+        /// <summary>
+        /// The library with no tool, told by a line of the test's own that the tool is Pro.
+        /// </summary>
+        public static IxveMexRemoteAPI OfflinePro()
+        {
+            IxveMexRemoteAPI api = Offline();
+            api.ReceiveString("APPLICATION|VersionInfo=Pro");
+            return api;
+        }
+
+        /// <summary>
+        /// Waits until the library has sent a batch to InData.
+        /// </summary>
+        public static string SentCommands()
+        {
+            Pump(() => Read(InData).Length > 0);
+            return Read(InData);
+        }
+    }
+
+    /// <summary>
+    /// The tool's stand-in (stubs/ruler), started as a process beside the tests and ended with
+    /// them.
+    /// </summary>
+    sealed class StandIn : IDisposable
+    {
+        private Process m_Process;
+
+        public StandIn()
+        {
+            Support.NoTool();
+            string exe = Path.Combine(Path.GetDirectoryName(typeof(StandIn).Assembly.Location), "TELDAFEN-Ruler.exe");
+            ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + exe + "\"");
+            info.UseShellExecute = false;
+            info.RedirectStandardInput = true;
+            info.RedirectStandardOutput = true;
+            m_Process = Process.Start(info);
+            // the stand-in says it runs once its window and files exist
+            m_Process.StandardOutput.ReadLine();
+            m_Process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { };
+            m_Process.BeginOutputReadLine();
+        }
+
+        /// <summary>
+        /// A line typed into the stand-in, as a person places an instrument.
+        /// </summary>
+        public void Type(string line)
+        {
+            m_Process.StandardInput.WriteLine(line);
+            m_Process.StandardInput.Flush();
+        }
+
+        /// <summary>
+        /// The library connected to the stand-in, with its first data read.
+        /// </summary>
+        public IxveMexRemoteAPI Connect()
+        {
+            IxveMexRemoteAPI api = new IxveMexRemoteAPI();
+            Assert.True(Support.Pump(() => api.IxveMexRunning() &&
+                api.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.Base));
+            return api;
+        }
+
+        public void Dispose()
+        {
+            m_Process.Kill();
+            m_Process.WaitForExit();
+            Support.NoTool();
+        }
+    }
+}
