@@ -11,12 +11,12 @@ namespace Tests
     /// <summary>
     /// The library with no tool running: data it is given, data it reads, commands it writes.
     /// </summary>
-    public class LibraryTests
+    public class LibraryTests : ApiTest
     {
         [Fact]
         public void InstrumentLinesBecomeObjectsOfTheirClass()
         {
-            IxveMexRemoteAPI api = Support.OfflinePro();
+            IxveMexRemoteAPI api = OfflinePro();
             Assert.False(api.IxveMexRunning());
             Assert.False(api.UpdateIxveMexData());
 
@@ -55,7 +55,7 @@ namespace Tests
         [Fact]
         public void OverlayScaleAndApplicationLinesAreApplied()
         {
-            IxveMexRemoteAPI api = Support.Offline();
+            IxveMexRemoteAPI api = Offline();
 
             api.ReceiveString("OVERLAYOBJECT|Mode=data|GUID=O1|Type=2|ExtID=L|Layer=3|A_Screen=1/2|B_Screen=3/4");
             OvLine line = Assert.IsType<OvLine>(api.GetOverlayObjectByExtID("L"));
@@ -78,7 +78,7 @@ namespace Tests
         [Fact]
         public void UpdateIxveMexDataAppliesTheToolsData()
         {
-            IxveMexRemoteAPI api = Support.Offline();
+            IxveMexRemoteAPI api = Offline();
             string error = null;
             int updates = 0;
             api.FeedbackError += delegate(string message) { error = message; };
@@ -111,7 +111,7 @@ namespace Tests
         [Fact]
         public void CommandsAreBatchedIntoInData()
         {
-            IxveMexRemoteAPI api = Support.Offline();
+            IxveMexRemoteAPI api = Offline();
 
             int id = MeasureInstrument.StartSinglePointDefinitionMode(api, MeasureInstrument.eType.MarkerPoint, "M", "X1");
             api.ApplicationData().AngleUnit = ApplicationData.eAngleUnit.Radiant;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -70,26 +71,6 @@ namespace Tests
         }
 
         /// <summary>
-        /// The library with no tool running and an empty InData, for reading what it sends.
-        /// </summary>
-        public static IxveMexRemoteAPI Offline()
-        {
-            NoTool();
-            Write(InData, "");
-            return new IxveMexRemoteAPI();
-        }
-
-        /// <summary>
-        /// The library with no tool, told by a line of the test's own that the tool is Pro.
-        /// </summary>
-        public static IxveMexRemoteAPI OfflinePro()
-        {
-            IxveMexRemoteAPI api = Offline();
-            api.ReceiveString("APPLICATION|VersionInfo=Pro");
-            return api;
-        }
-
-        /// <summary>
         /// Waits until the library has sent a batch to InData.
         /// </summary>
         public static string SentCommands()
@@ -100,10 +81,68 @@ namespace Tests
     }
 
     /// <summary>
+    /// A test class whose libraries (and stand-ins) end with each test, so that no receiver
+    /// window of an earlier test takes part in a later one.
+    /// </summary>
+    public abstract class ApiTest : IDisposable
+    {
+        private List<IDisposable> m_Owned = new List<IDisposable>();
+
+        protected T Own<T>(T item) where T : IDisposable
+        {
+            m_Owned.Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// The library with no tool running and an empty InData, for reading what it sends.
+        /// </summary>
+        protected IxveMexRemoteAPI Offline()
+        {
+            Support.NoTool();
+            Support.Write(Support.InData, "");
+            return Own(new IxveMexRemoteAPI());
+        }
+
+        /// <summary>
+        /// The library with no tool, told by a line of the test's own that the tool is Pro.
+        /// </summary>
+        protected IxveMexRemoteAPI OfflinePro()
+        {
+            IxveMexRemoteAPI api = Offline();
+            api.ReceiveString("APPLICATION|VersionInfo=Pro");
+            return api;
+        }
+
+        protected StandIn StartTool()
+        {
+            return Own(new StandIn());
+        }
+
+        /// <summary>
+        /// The library connected to the stand-in, with its first data read.
+        /// </summary>
+        protected IxveMexRemoteAPI Connect()
+        {
+            IxveMexRemoteAPI api = Own(new IxveMexRemoteAPI());
+            Assert.True(Support.Pump(() => api.IxveMexRunning() &&
+                api.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.Base));
+            return api;
+        }
+
+        public void Dispose()
+        {
+            m_Owned.Reverse();
+            foreach (IDisposable item in m_Owned)
+                item.Dispose();
+        }
+    }
+
+    /// <summary>
     /// The tool's stand-in (stubs/ruler), started as a process beside the tests and ended with
     /// them.
     /// </summary>
-    sealed class StandIn : IDisposable
+    public sealed class StandIn : IDisposable
     {
         private Process m_Process;
 
@@ -117,9 +156,14 @@ namespace Tests
             info.RedirectStandardOutput = true;
             m_Process = Process.Start(info);
             // the stand-in says it runs once its window and files exist
-            m_Process.StandardOutput.ReadLine();
-            m_Process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { };
+            ManualResetEvent running = new ManualResetEvent(false);
+            m_Process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { running.Set(); };
             m_Process.BeginOutputReadLine();
+            if (!running.WaitOne(10000))
+            {
+                Dispose();
+                throw new Exception("the tool's stand-in did not start");
+            }
         }
 
         /// <summary>
@@ -129,17 +173,6 @@ namespace Tests
         {
             m_Process.StandardInput.WriteLine(line);
             m_Process.StandardInput.Flush();
-        }
-
-        /// <summary>
-        /// The library connected to the stand-in, with its first data read.
-        /// </summary>
-        public IxveMexRemoteAPI Connect()
-        {
-            IxveMexRemoteAPI api = new IxveMexRemoteAPI();
-            Assert.True(Support.Pump(() => api.IxveMexRunning() &&
-                api.VersionType == FenveNix.IxveMex.Application.ApplicationData.eVersionType.Base));
-            return api;
         }
 
         public void Dispose()

@@ -121,6 +121,9 @@ namespace FenveNix.IxveMex
         #region IDisposable Members
         public void Dispose()
         {
+            // Ends the batching timer and the hidden receiver window with its timers.
+            m_DelayedUpdateTime.Dispose();
+            m_EventReceiverForm.Dispose();
         }
         #endregion
 
