@@ -14,20 +14,6 @@ namespace Tests
     /// </summary>
     public class StandInTests : ApiTest
     {
-        /// <summary>
-        /// Runs the message loop until a data update has come in after the commands sent so far.
-        /// </summary>
-        private static void NextData(IxveMexRemoteAPI api)
-        {
-            int updates = 0;
-            IxveMexRemoteAPI.DataUpdatedHandler counter = delegate { updates++; };
-            api.DataUpdated += counter;
-            // the batch goes out after 100 ms; the data that answers it is the second update
-            Support.Pump(300);
-            Assert.True(Support.Pump(() => updates > 0));
-            api.DataUpdated -= counter;
-        }
-
         private static SingleLine CreateLine(IxveMexRemoteAPI api, string extId)
         {
             SingleLine line = new SingleLine(api);
@@ -74,7 +60,7 @@ namespace Tests
             line.Name = "changed";
             line.ColorLine = Color.Lime;
             line.A.Screen.X = 55;
-            NextData(api);
+            Support.NextData(api);
 
             Assert.Contains("|Name=changed|", Support.Read(Support.OutData));
             line = (SingleLine)api.GetMeasureInstrumentByExtID("L1");
@@ -124,7 +110,7 @@ namespace Tests
             line = Assert.IsType<OvLine>(api.GetOverlayObjectByExtID("O1"));
             Assert.Equal(40, line.B.Screen.X);
             line.HandleSize = 9;
-            NextData(api);
+            Support.NextData(api);
             Assert.Equal(9, ((OvLine)api.GetOverlayObjectByExtID("O1")).HandleSize);
             Assert.Contains("|HandleSize=9", Support.Read(Support.OutData));
 
@@ -158,7 +144,7 @@ namespace Tests
             data.Mode = ApplicationData.eMode.Overlay;
             data.WindowStatusBarVisible = false;
             data.OverlayClipRect = new Rectangle(10, 20, 100, 50);
-            NextData(api);
+            Support.NextData(api);
 
             string published = Support.Read(Support.OutData);
             Assert.Contains("|AngleMode=Radiant|", published);

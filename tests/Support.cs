@@ -43,6 +43,20 @@ namespace Tests
         }
 
         /// <summary>
+        /// Runs the message loop until a data update has come in after the commands sent so far.
+        /// </summary>
+        public static void NextData(IxveMexRemoteAPI api)
+        {
+            int updates = 0;
+            IxveMexRemoteAPI.DataUpdatedHandler counter = delegate { updates++; };
+            api.DataUpdated += counter;
+            // the batch goes out after 100 ms; the data that answers it is the second update
+            Pump(300);
+            Assert.True(Pump(() => updates > 0));
+            api.DataUpdated -= counter;
+        }
+
+        /// <summary>
         /// No tool: neither shared memory file exists.
         /// </summary>
         public static void NoTool()

@@ -556,9 +556,8 @@ namespace FenveNix.IxveMex.Application
                         m_VersionType = eVersionType.Base;
                         break;
 
-                    // This matches the exact upper-cased spelling the tool sends. Any other text,
-                    // including an unknown version, resets the value to Undefined.
-                    case "BASEFORCOMMVERCIALUSE":
+                    // Any other text, including an unknown version, resets the value to Undefined.
+                    case "BASEFORCOMMERCIALUSE":
                         m_VersionType = eVersionType.BaseForCommercialUse;
                         break;
 
@@ -748,7 +747,7 @@ namespace FenveNix.IxveMex.Application
                                     break;
 
                                 case 2:
-                                    AddInfos = m_AdditionalInfos[2];
+                                    AddInfos = m_AdditionalInfos[1];
                                     break;
                             }
                             break;
@@ -757,7 +756,7 @@ namespace FenveNix.IxveMex.Application
                             switch ( p )
                             {
                                 case 1:
-                                    AddInfos = m_AdditionalInfos[1];
+                                    AddInfos = m_AdditionalInfos[2];
                                     break;
 
                                 case 2:

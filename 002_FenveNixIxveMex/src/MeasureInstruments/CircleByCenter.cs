@@ -73,6 +73,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 		public override void GetDescriptionTagList(Coordinate.eType CoordType, ref List<KeyValuePair<string, string>> Description)
 		{
 			base.GetDescriptionTagList(CoordType, ref Description);
+			Property.Add(Description, CircleBase.ID.Center, Center, CoordType);
 			Property.Add(Description, ID.PointOnCircle, PointOnCircle, CoordType);
 		}
 		/// <summary>

@@ -209,7 +209,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
             {
                 // Each point is matched by its own name, so only the point whose key matches the
                 // changed coordinate is updated.
-                UpdateCoordinate(m_FlexPoints[i].m_ScreenCoordinate, m_FlexPoints[i].m_Name, ref coord);
+                UpdateCoordinate(m_FlexPoints[i].m_ScreenCoordinate, "Point_" + m_FlexPoints[i].m_Name, ref coord);
             }
         }
 

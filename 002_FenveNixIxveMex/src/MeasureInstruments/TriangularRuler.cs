@@ -124,7 +124,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
             Property.Remove(Description, "ColorInfoText");
             Property.Remove(Description, "ColorInfoBorder");
             Property.Remove(Description, "ColorInfoBackground");
-            Property.Remove(Description, "InfoLabel");
+            Property.Remove(Description, "InfoLabel_" + CoordType.ToString());
 
             Property.Add(Description, ID.ColorLine, ColorLine);
             Property.Add(Description, ID.ColorTickLine, ColorTickLine);

@@ -189,8 +189,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			m_X = new ScreenCoordinate(this, 0, 0, 0, 0);
 			m_Length1 = new MeasureValue(0, "");
 			m_Length2 = new MeasureValue(0, "");
-			// MathAngle is not initialised here; it stays null until Update reads it from the
-			// engine.
+			m_MathAngle = new MeasureValue(0, "");
 			m_Angle = new MeasureValue( 0, "");
 			m_ColorLine = Color.Black;
 			m_ColorHandleLine1 = Color.LightGreen;

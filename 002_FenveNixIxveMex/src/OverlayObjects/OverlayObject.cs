@@ -321,8 +321,8 @@ namespace FenveNix.IxveMex.OverlayObjects
 		{
 			if (OldValue != NewValue)
 			{
-				// The enum is sent by name, e.g. "Layer2", not by its number.
-				m_Parent.CollectDataForWelmeVan("OVERLAYOBJECT|" + "Mode" + Property.KVsetter + "change" + Property.KVdelimiter + "CmdID" + Property.KVsetter + m_Parent.GetNextCommandID() + Property.KVdelimiter + "GUID" + Property.KVsetter + GUID + Property.KVdelimiter + TagID + Property.KVsetter + (NewValue.ToString().Replace(',', '.')));
+				// The enum is sent by its number, as in the create string, e.g. "2" for Layer2.
+				m_Parent.CollectDataForWelmeVan("OVERLAYOBJECT|" + "Mode" + Property.KVsetter + "change" + Property.KVdelimiter + "CmdID" + Property.KVsetter + m_Parent.GetNextCommandID() + Property.KVdelimiter + "GUID" + Property.KVsetter + GUID + Property.KVdelimiter + TagID + Property.KVsetter + ((int)NewValue).ToString());
 				NewSetValue = NewValue;
 				return true;
 			}
@@ -333,7 +333,7 @@ namespace FenveNix.IxveMex.OverlayObjects
 		{
 			if (OldValue != NewValue)
 			{
-				m_Parent.CollectDataForWelmeVan("OVERLAYOBJECT|" + "Mode" + Property.KVsetter + "change" + Property.KVdelimiter + "CmdID" + Property.KVsetter + m_Parent.GetNextCommandID() + Property.KVdelimiter + "GUID" + Property.KVsetter + GUID + Property.KVdelimiter + TagID + Property.KVsetter + (NewValue.ToString().Replace(',', '.')));
+				m_Parent.CollectDataForWelmeVan("OVERLAYOBJECT|" + "Mode" + Property.KVsetter + "change" + Property.KVdelimiter + "CmdID" + Property.KVsetter + m_Parent.GetNextCommandID() + Property.KVdelimiter + "GUID" + Property.KVsetter + GUID + Property.KVdelimiter + TagID + Property.KVsetter + ((int)NewValue).ToString());
 				NewSetValue = NewValue;
 				return true;
 			}
