@@ -66,6 +66,7 @@ namespace TELDAFEN.Ruler
         private static IntPtr m_Receiver = IntPtr.Zero;
         private static FileStream m_OutData, m_InData;
         private static IntPtr m_Display, m_Window;
+        private static IntPtr m_PostMessageAtom, m_ReplyAtom, m_CopyDataAtom;
         private static Queue<string> m_Typed = new Queue<string>();
         #endregion
 
@@ -109,7 +110,7 @@ namespace TELDAFEN.Ruler
         #region messages
         private static void HandleMessage(X.XClientMessageEvent ev)
         {
-            if (ev.message_type != X.XInternAtom(m_Display, "_SWF_PostMessageAtom", false))
+            if (ev.message_type != m_PostMessageAtom)
             {
                 return;
             }
@@ -123,7 +124,7 @@ namespace TELDAFEN.Ruler
             if (ev.l4 != IntPtr.Zero)
             {
                 int result = (msg == WM_COPYDATA || (msg == WM_USER_WELMEVAN && (wParam == CHECK_API_VERSION || wParam == SET_RECEIVER))) ? 1 : 0;
-                Send(ev.l4, X.XInternAtom(m_Display, "_STUB_SendMessageReply", false), (IntPtr)result, IntPtr.Zero, IntPtr.Zero);
+                Send(ev.l4, m_ReplyAtom, (IntPtr)result, IntPtr.Zero, IntPtr.Zero);
             }
 
             if (msg == WM_COPYDATA)
@@ -167,7 +168,7 @@ namespace TELDAFEN.Ruler
         {
             if (m_Receiver != IntPtr.Zero)
             {
-                Send(m_Receiver, X.XInternAtom(m_Display, "_SWF_PostMessageAtom", false), m_Receiver, (IntPtr)WM_USER_WELMEVAN, (IntPtr)wParam);
+                Send(m_Receiver, m_PostMessageAtom, m_Receiver, (IntPtr)WM_USER_WELMEVAN, (IntPtr)wParam);
             }
         }
 
@@ -374,6 +375,9 @@ namespace TELDAFEN.Ruler
             hint.res_class = Marshal.StringToHGlobalAnsi("TWelmeVanForm");
             X.XSetClassHint(m_Display, m_Window, ref hint);
             X.XStoreName(m_Display, m_Window, "MB-Ruler");
+            m_PostMessageAtom = X.XInternAtom(m_Display, "_SWF_PostMessageAtom", false);
+            m_ReplyAtom = X.XInternAtom(m_Display, "_STUB_SendMessageReply", false);
+            m_CopyDataAtom = X.XInternAtom(m_Display, "_STUB_COPYDATA", false);
             X.XFlush(m_Display);
         }
 
@@ -381,7 +385,7 @@ namespace TELDAFEN.Ruler
         {
             IntPtr type, items, after, data;
             int format;
-            X.XGetWindowProperty(m_Display, m_Window, X.XInternAtom(m_Display, "_STUB_COPYDATA", false), IntPtr.Zero, (IntPtr)(MAPPING_SIZE / 4),
+            X.XGetWindowProperty(m_Display, m_Window, m_CopyDataAtom, IntPtr.Zero, (IntPtr)(MAPPING_SIZE / 4),
                                  false, IntPtr.Zero, out type, out format, out items, out after, out data);
             if (data == IntPtr.Zero)
             {

@@ -194,7 +194,7 @@ long SendMessage(long hWnd, unsigned int msg, long wParam, long lParam)
     Window reply;
     Atom reply_atom;
     long result = 0;
-    int waited;
+    int waited, answered = 0;
 
     if ((d = open_display()) == NULL)
         return 0;
@@ -206,16 +206,16 @@ long SendMessage(long hWnd, unsigned int msg, long wParam, long lParam)
                         cds->lpData, cds->cbData);
     }
     post(d, hWnd, msg, wParam, lParam, reply);
-    for (waited = 0; call_error == 0 && waited < 1000; waited += 2) {
+    for (waited = 0; call_error == 0 && !answered && waited < 1000; waited += 2) {
         XEvent ev;
-        while (XPending(d)) {
+        while (!answered && XPending(d)) {
             XNextEvent(d, &ev);
             if (ev.type == ClientMessage && ev.xclient.message_type == reply_atom) {
                 result = ev.xclient.data.l[0];
-                waited = 1000;
+                answered = 1;
             }
         }
-        if (waited < 1000)
+        if (!answered)
             usleep(2000);
     }
     XDestroyWindow(d, reply);
