@@ -50,12 +50,17 @@ namespace Tests
             Assert.Equal((MeasureInstrument.eType)10007, api.GetMeasureInstrumentByExtID("E10007").Type);
             Assert.Null(api.GetMeasureInstrumentByExtID("E30"));
             Assert.Null(api.MeasureInstrument(kinds.Length));
+
+            // a marker's X and Y are its position in the coordinate system, with the unit
+            api.ReceiveString("MEASUREINSTRUMENT|Mode=data|GUID=G29|Type=29|P_Absolute=120/45|P_CoordSystem=12 mm/4 mm");
+            MarkerPoint marker = (MarkerPoint)api.GetMeasureInstrumentByExtID("E29");
+            Assert.Equal(new object[] { 12d, "mm", 4d, "mm" }, new object[] { marker.X.Value, marker.X.Unit, marker.Y.Value, marker.Y.Unit });
         }
 
         [Fact]
         public void OverlayScaleAndApplicationLinesAreApplied()
         {
-            IxveMexRemoteAPI api = Offline();
+            IxveMexRemoteAPI api = OfflinePro();
 
             api.ReceiveString("OVERLAYOBJECT|Mode=data|GUID=O1|Type=2|ExtID=L|Layer=3|A_Screen=1/2|B_Screen=3/4");
             OvLine line = Assert.IsType<OvLine>(api.GetOverlayObjectByExtID("L"));
@@ -63,10 +68,33 @@ namespace Tests
             Assert.Equal("O1", line.GUID);
             Assert.Equal(OverlayObject.eLayer.Layer3, line.Layer);
             Assert.Equal(4, line.B.Screen.Y);
+            // the GUID with another type: the object is replaced; with an unknown type: it is gone
+            api.ReceiveString("OVERLAYOBJECT|Mode=data|GUID=O1|Type=1");
+            Assert.IsType<SinglePoint>(api.OverlayObject(0));
+            Assert.Equal(1, api.OverlayObjectCount());
+            api.ReceiveString("OVERLAYOBJECT|Mode=data|GUID=O1|Type=4");
+            Assert.Equal(0, api.OverlayObjectCount());
 
             api.ReceiveString("SCALE|Mode=data|Type=1|PhysicalDistanceValue=5|PhysicalDistanceUnit=mm");
             Assert.IsType<ScaleOrthogonal>(api.Scale().CurrentScale);
             Assert.Equal("mm", api.Scale().Unit());
+
+            // a line without an axis's scale type keeps the type that axis had
+            api.ReceiveString("SCALE|Mode=data|Type=3|ScaleTypeX2=3");
+            api.ReceiveString("SCALE|Mode=data|Type=3");
+            ScaleCoordinateSystem2 system2 = Assert.IsType<ScaleCoordinateSystem2>(api.Scale().CurrentScale);
+            Assert.Equal(ScaleCoordinateSystem2.eScaleType.Linear, system2.ScaleTypeX1);
+            Assert.Equal(ScaleCoordinateSystem2.eScaleType.Logarithmic, system2.ScaleTypeX2);
+            api.ReceiveString("SCALE|Mode=data|Type=4|ScaleTypeY=2");
+            api.ReceiveString("SCALE|Mode=data|Type=4");
+            ScaleCoordinateSystem1 system1 = Assert.IsType<ScaleCoordinateSystem1>(api.Scale().CurrentScale);
+            Assert.Equal(ScaleCoordinateSystem1.eScaleType.Linear, system1.ScaleTypeX);
+            Assert.Equal(ScaleCoordinateSystem1.eScaleType.Invers, system1.ScaleTypeY);
+            api.ReceiveString("SCALE|Mode=data|Type=5|AngleInterval=1|ScaleType=3");
+            api.ReceiveString("SCALE|Mode=data|Type=5");
+            ScalePolarCoordinates polar = Assert.IsType<ScalePolarCoordinates>(api.Scale().CurrentScale);
+            Assert.Equal(ScalePolarCoordinates.eAngleInterval.Interval_180to180, polar.AngleInterval);
+            Assert.Equal(ScalePolarCoordinates.eScaleType.Logarithmic, polar.ScaleType);
 
             api.ReceiveString("APPLICATION|VersionInfo=Base|Mode=Overlay|AngleMode=Gon|Zoom=200");
             Assert.Equal(ApplicationData.eVersionType.Base, api.VersionType);
@@ -106,6 +134,8 @@ namespace Tests
             Assert.False(api.UpdateIxveMexData());
             Assert.Equal(1, api.MeasureInstrumentCount());
             Assert.Equal(2, updates);
+            // each read, whole or not, gives back the mapping it opened
+            Assert.Equal(0, Support.OpenMappings());
         }
 
         [Fact]
@@ -119,6 +149,7 @@ namespace Tests
 
             Assert.Equal("APPLICATION|Action=StartMeasureInstrumentDefinition|Type=29|Name=M|ExtID=X1|CmdID=" + id + "\r" +
                          "APPLICATION|Action=ChangeAngleUnit|Unit=Radiant|CmdID=" + (id + 1), Support.SentCommands());
+            Assert.Equal(0, Support.OpenMappings());
         }
     }
 }

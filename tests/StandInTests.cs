@@ -110,8 +110,10 @@ namespace Tests
             line = Assert.IsType<OvLine>(api.GetOverlayObjectByExtID("O1"));
             Assert.Equal(40, line.B.Screen.X);
             line.HandleSize = 9;
+            line.A = new ScreenCoordinate(line, 7, 8, 0, 0);
             Support.NextData(api);
             Assert.Equal(9, ((OvLine)api.GetOverlayObjectByExtID("O1")).HandleSize);
+            Assert.Equal(7, ((OvLine)api.GetOverlayObjectByExtID("O1")).A.Screen.X);
             Assert.Contains("|HandleSize=9", Support.Read(Support.OutData));
 
             line.Delete();

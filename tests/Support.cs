@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -76,6 +77,26 @@ namespace Tests
                 byte[] bytes = Encoding.UTF8.GetBytes(text + "\0");
                 stream.Write(bytes, 0, bytes.Length);
             }
+        }
+
+        [DllImport("libc")]
+        private static extern int readlink(string path, byte[] buffer, int size);
+
+        /// <summary>
+        /// How many handles (open files) and views (mapped regions) of the shared memory files
+        /// this process holds.
+        /// </summary>
+        public static int OpenMappings()
+        {
+            int open = Array.FindAll(File.ReadAllLines("/proc/self/maps"), line => line.Contains("TELDAFEN-RulerPro")).Length;
+            byte[] target = new byte[1024];
+            for (int fd = 0; fd < 1024; fd++)
+            {
+                int length = readlink("/proc/self/fd/" + fd, target, target.Length);
+                if (length > 0 && Encoding.UTF8.GetString(target, 0, length).Contains("TELDAFEN-RulerPro"))
+                    open++;
+            }
+            return open;
         }
 
         public static string Read(string file)

@@ -34,8 +34,7 @@ namespace FenveNix.IxveMex
             :
             base(Parent)
         {
-            // The type is not set here, so it stays whatever the CircleByCenter constructor
-            // assigned.
+            m_Type = MeasureInstrument.eType.CircleCenterRadiusDistToPoint;
             m_DistancePoint = new ScreenCoordinate(this, 0, 0, 0, 0);
         }
 

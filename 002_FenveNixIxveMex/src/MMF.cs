@@ -5,7 +5,7 @@ namespace FenveNix.IxveMex
 
     /// <summary>
     /// Kernel32 bindings for opening a named file mapping and mapping a view of it into this
-    /// process.
+    /// process, and for releasing both.
     /// </summary>
     public static class MMF
     {
@@ -27,6 +27,12 @@ namespace FenveNix.IxveMex
         /// </summary>
         [DllImport("kernel32.dll", SetLastError = true)]
         public static extern IntPtr MapViewOfFile(IntPtr hFileMappingObject, FileMapAccess dwDesiredAccess, uint dwFileOffsetHigh, uint dwFileOffsetLow, uint dwNumberOfBytesToMap);  
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool UnmapViewOfFile(IntPtr lpBaseAddress);
+
+        [DllImport("kernel32.dll", SetLastError = true)]
+        public static extern bool CloseHandle(IntPtr hObject);
 
         public const uint STANDARD_RIGHTS_REQUIRED = 0x000F0000;
         public const uint SECTION_QUERY = 0x0001;

@@ -313,6 +313,9 @@ namespace FenveNix.IxveMex
                 Coordinate.Screen.m_X = x;
                 Coordinate.Screen.m_Y = y;
             }
+            // A malformed absolute entry keeps the absolute values, not the screen ones.
+            x = Coordinate.Absolute.m_X;
+            y = Coordinate.Absolute.m_Y;
             if (Get(List, SectionName + "_Absolute", ref x, ref y).Length > 0)
             {
                 Coordinate.Absolute.m_X = x;

@@ -296,8 +296,8 @@ namespace FenveNix.IxveMex
         /// </summary>
         public bool UpdateIxveMexData()
         {
-            IntPtr hMapFile;
-            IntPtr pBuf;
+            IntPtr hMapFile = IntPtr.Zero;
+            IntPtr pBuf = IntPtr.Zero;
             String txt;
 
             try
@@ -356,6 +356,12 @@ namespace FenveNix.IxveMex
             { 
                 Console.WriteLine(ex.Message);
                 return false;
+            }
+            finally
+            {
+                // The text is copied out: the view and the mapping are released on every path.
+                MMF.UnmapViewOfFile(pBuf);
+                MMF.CloseHandle(hMapFile);
             }
             return true;
         }
@@ -427,6 +433,8 @@ namespace FenveNix.IxveMex
             Byte[] bytes = enc.GetBytes(txt2);
             IntPtr pBuf = MMF.MapViewOfFile(hMapFile, MMF.FileMapAccess.FileMapWrite, 0, 0, 0);
             Marshal.Copy(bytes, 0, pBuf, txt2.Length);
+            MMF.UnmapViewOfFile(pBuf);
+            MMF.CloseHandle(hMapFile);
 
             // Writing an empty string only clears the buffer; the tool is signalled only when
             // there is real data.

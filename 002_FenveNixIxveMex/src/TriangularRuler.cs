@@ -72,7 +72,7 @@ namespace FenveNix.IxveMex
         {
             public const string Origin = "Origin";
             public const string ColorLine = "ColorLine";
-            public const string ColorTickLine = "ColorickLine";
+            public const string ColorTickLine = "ColorTickLine";
             public const string Rotation = "Rotation";
 
             public const string d = "d";

@@ -2,7 +2,8 @@
  * Replacement for the Windows functions that the project calls in kernel32.dll and user32.dll,
  * so that it runs under Mono on Linux (each assembly's config file maps both DLLs to this
  * library). Only the called functions:
- *  - OpenFileMapping / MapViewOfFile: a named mapping is the file /dev/shm/<name>, mapped shared.
+ *  - OpenFileMapping / MapViewOfFile / UnmapViewOfFile / CloseHandle: a named mapping is the file
+ *    /dev/shm/<name>, open until its handle is closed; a view of it is mapped shared until unmapped.
  *  - PostMessage / SendMessage: a window message is an X11 ClientMessage of the atom
  *    "_SWF_PostMessageAtom" (format 32, l = {hWnd, msg, wParam, lParam, replyWindow}); Mono's
  *    Windows Forms delivers exactly this to the control's WndProc. SendMessage waits about 1 s
@@ -34,26 +35,26 @@
 
 /* ---------------------------------------------------------------- shared memory */
 
+/* A mapping handle is the open file, until CloseHandle. */
 struct mapping {
     int fd, write;
-    dev_t dev;
-    ino_t ino;
-    size_t size;
-    char *addr;
-    struct mapping *next;
 };
 
-static struct mapping *mappings;
-static pthread_mutex_t mapping_lock = PTHREAD_MUTEX_INITIALIZER;
+/* A view is a mapping of the file of its own, until UnmapViewOfFile. */
+struct view {
+    char *addr;
+    size_t size;
+    struct view *next;
+};
 
-/* The handle is the address of the whole file, mapped once per file and access: the callers
-   never close their handles. Mappings of files that were deleted since are released. */
+static struct view *views;
+static pthread_mutex_t view_lock = PTHREAD_MUTEX_INITIALIZER;
+
 void *OpenFileMapping(unsigned int access, int inherit, const char *name)
 {
     char path[512];
     struct stat st;
-    struct mapping *m, **link;
-    char *addr = NULL;
+    struct mapping *m;
     int write = (access & FILE_MAP_WRITE) != 0;
     int fd;
 
@@ -62,54 +63,69 @@ void *OpenFileMapping(unsigned int access, int inherit, const char *name)
     fd = open(path, write ? O_RDWR : O_RDONLY);
     if (fd < 0)
         return NULL;
-    if (fstat(fd, &st) != 0 || st.st_size == 0) {
+    if (fstat(fd, &st) != 0 || st.st_size == 0 || (m = malloc(sizeof *m)) == NULL) {
         close(fd);
         return NULL;
     }
+    m->fd = fd;
+    m->write = write;
+    return m;
+}
 
-    pthread_mutex_lock(&mapping_lock);
-    for (link = &mappings; (m = *link) != NULL;) {
-        struct stat old;
-        if (fstat(m->fd, &old) == 0 && old.st_nlink == 0) {
-            *link = m->next;
-            munmap(m->addr, m->size);
-            close(m->fd);
-            free(m);
-            continue;
-        }
-        if (m->dev == st.st_dev && m->ino == st.st_ino && m->write == write && m->size == (size_t)st.st_size)
-            addr = m->addr;
-        link = &m->next;
+/* Maps from the offset to the end of the file where bytes is 0. */
+void *MapViewOfFile(void *handle, unsigned int access, unsigned int offsetHigh, unsigned int offsetLow, unsigned int bytes)
+{
+    struct mapping *m = handle;
+    struct stat st;
+    struct view *v;
+    off_t offset = (off_t)(((uint64_t)offsetHigh << 32) | offsetLow);
+    char *addr;
+
+    (void)access;
+    if (m == NULL || fstat(m->fd, &st) != 0 || offset >= st.st_size || (v = malloc(sizeof *v)) == NULL)
+        return NULL;
+    v->size = bytes ? bytes : (size_t)(st.st_size - offset);
+    addr = mmap(NULL, v->size, m->write ? PROT_READ | PROT_WRITE : PROT_READ, MAP_SHARED, m->fd, offset);
+    if (addr == MAP_FAILED) {
+        free(v);
+        return NULL;
     }
-    if (addr == NULL) {
-        addr = mmap(NULL, st.st_size, write ? PROT_READ | PROT_WRITE : PROT_READ, MAP_SHARED, fd, 0);
-        if (addr == MAP_FAILED) {
-            addr = NULL;
-        } else if ((m = calloc(1, sizeof *m)) != NULL) {
-            m->fd = fd;
-            m->write = write;
-            m->dev = st.st_dev;
-            m->ino = st.st_ino;
-            m->size = st.st_size;
-            m->addr = addr;
-            m->next = mappings;
-            mappings = m;
-            fd = -1;
-        }
-    }
-    pthread_mutex_unlock(&mapping_lock);
-    if (fd >= 0)
-        close(fd);
+    v->addr = addr;
+    pthread_mutex_lock(&view_lock);
+    v->next = views;
+    views = v;
+    pthread_mutex_unlock(&view_lock);
     return addr;
 }
 
-void *MapViewOfFile(void *handle, unsigned int access, unsigned int offsetHigh, unsigned int offsetLow, size_t bytes)
+int UnmapViewOfFile(void *addr)
 {
-    (void)access;
-    (void)bytes;
-    if (handle == NULL)
-        return NULL;
-    return (char *)handle + (((uint64_t)offsetHigh << 32) | offsetLow);
+    struct view *v, **link;
+
+    pthread_mutex_lock(&view_lock);
+    for (link = &views; (v = *link) != NULL; link = &v->next) {
+        if (v->addr == addr) {
+            *link = v->next;
+            break;
+        }
+    }
+    pthread_mutex_unlock(&view_lock);
+    if (v == NULL)
+        return 0;
+    munmap(v->addr, v->size);
+    free(v);
+    return 1;
+}
+
+int CloseHandle(void *handle)
+{
+    struct mapping *m = handle;
+
+    if (m == NULL)
+        return 0;
+    close(m->fd);
+    free(m);
+    return 1;
 }
 
 /* ---------------------------------------------------------------- X11 */

@@ -912,6 +912,8 @@ namespace FenveNix.IxveMex.Application
                 proc.StartInfo.WorkingDirectory = Path.GetDirectoryName( applicationPath ); // reduce wrong messages cause of commandline-params
                 proc.StartInfo.CreateNoWindow = true;
                 proc.Start();
+                // The tool runs on; only this process's handle to it is released.
+                proc.Dispose();
                 return true;
             }
             return false;

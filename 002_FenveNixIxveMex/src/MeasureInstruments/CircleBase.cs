@@ -62,7 +62,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
         public ScreenCoordinate Center { get { return m_Center; }
         set
         {
-            if (this is CircleBy3Points && this is CircleDiameter && this is CircleInterpolation)
+            if (this is CircleBy3Points || this is CircleDiameter || this is CircleInterpolation)
                 throw new Exception("invalid circle type for setting center");
 
             m_Center = value;

@@ -190,8 +190,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 
         public override string ToString()
         {
-            // There is no space before "U=", so the output reads for example "h=5 mmU=20 mm".
-            return this.Name + "[" + ((int)this.Type).ToString() + "] (" + this.GUID + ") w=" + this.Width.ToString() + " h=" + this.Height.ToString() + "U=" + this.Circumference.ToString() + " A=" + this.Area.ToString();
+            return this.Name + "[" + ((int)this.Type).ToString() + "] (" + this.GUID + ") w=" + this.Width.ToString() + " h=" + this.Height.ToString() + " U=" + this.Circumference.ToString() + " A=" + this.Area.ToString();
         }
         /// <summary>
         /// Description tags

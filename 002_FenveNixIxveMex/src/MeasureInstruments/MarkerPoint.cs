@@ -115,10 +115,10 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			Property.Get(Description,ID.ColorHandle,ref m_ColorPoint);
 			Property.Get(Description,ID.SinglePointDefinitionMode,ref m_SinglePointDefinitionMode);
 			Property.Get(Description,ID.P,ref m_P);
-			// X and Y are rebuilt on every Update from the absolute pixel position with an empty
-			// unit, for example a point at absolute (120, 45) gives X = 120 and Y = 45.
-			m_X = new MeasureValue(m_P.Absolute.X,"");
-			m_Y = new MeasureValue(m_P.Absolute.Y,"");
+			// X and Y are taken on every Update from the position in the current coordinate
+			// system, with its unit.
+			m_X = m_P.CoordinateSystem.X;
+			m_Y = m_P.CoordinateSystem.Y;
 		}
 
 		/// <summary>

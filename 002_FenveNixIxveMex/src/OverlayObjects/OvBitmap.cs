@@ -28,9 +28,8 @@ namespace FenveNix.IxveMex.OverlayObjects
 				{
 					throw new Exception("File '"+value+"' does not exist!");
 				}
-				// This is a case-insensitive substring test. ".bmp", ".jpg" or ".jpeg" must occur
-				// after index 0, but not necessarily at the end of the name.
-				if (value.ToUpper().IndexOf(".BMP")<1 && value.ToUpper().IndexOf(".JPG")<1 && value.ToUpper().IndexOf(".JPEG")<1 )
+				// The name must end in ".bmp", ".jpg" or ".jpeg", in any case.
+				if (!value.ToUpper().EndsWith(".BMP") && !value.ToUpper().EndsWith(".JPG") && !value.ToUpper().EndsWith(".JPEG") )
 				{
 					throw new Exception("Overlay bitmap must be a BMP or JPEG file!");
 				}

@@ -43,9 +43,9 @@ namespace FenveNix.IxveMex.OverlayObjects
 		public ScreenCoordinate A
 		{
 			get { return m_A; }
-			// Setting A or B replaces the object without notifying the engine; only Color,
-			// HandleSize and HandleStyle go through UpdateData.
-			set { m_A = value; }
+			// Setting A or B sends the changed coordinate to the engine, like Color, HandleSize
+			// and HandleStyle.
+			set { UpdateData(ID.A, m_A, value, ref m_A); }
 		}
 		/// <summary>
 		/// Second end point
@@ -55,7 +55,7 @@ namespace FenveNix.IxveMex.OverlayObjects
 		public ScreenCoordinate B
 		{
 			get { return m_B; }
-			set { m_B = value; }
+			set { UpdateData(ID.B, m_B, value, ref m_B); }
 		}
 		/// <summary>
 		/// Color of the line represnetation

@@ -66,9 +66,11 @@ namespace FenveNix.IxveMex.OverlayObjects
 			{
 				OverlayObject Obj = OverlayObjectByGuid(Property.GetString(Tag, "GUID"));
 				// A new object is built when no entry has this GUID, or when the entry's type
-				// differs from the incoming Type.
+				// differs from the incoming Type; that entry is then removed.
 				if (Obj == null || (int)Obj.Type != Property.GetInt(Tag, "Type"))
 				{
+					m_OverlayObject.Remove(Obj);
+					Obj = null;
 					OverlayObject.eType Type = (OverlayObject.eType)Property.GetInt(Tag, "Type");
 					switch (Type)
 					{

@@ -215,11 +215,11 @@ namespace FenveNix.IxveMex.Scales
             Property.Get(Description, ID.PhysicalDistanceValueX1, ref m_ReferenceDistanceValueX1);
             Property.Get(Description, ID.PhysicalDistanceUnitX1, ref m_ReferenceDistanceUnitX1);
             // The axis type arrives as an integer and is cast to eScaleType without a range check.
-            int ScaleType = 0; Property.Get(Description, ID.ScaleTypeX1, ref ScaleType); m_ScaleTypeX1 = (eScaleType)ScaleType;
+            int ScaleType = (int)m_ScaleTypeX1; Property.Get(Description, ID.ScaleTypeX1, ref ScaleType); m_ScaleTypeX1 = (eScaleType)ScaleType;
             Property.Get(Description, ID.PhysicalDistanceValueX2, ref m_ReferenceDistanceValueX2);
             Property.Get(Description, ID.PhysicalDistanceUnitX2, ref m_ReferenceDistanceUnitX2);
-            // The local ScaleType declared in the X1 read is reused here for X2.
-            Property.Get(Description, ID.ScaleTypeX2, ref ScaleType); m_ScaleTypeX2 = (eScaleType)ScaleType;
+            // The local ScaleType declared in the X1 read is reused here for X2, from X2's current type.
+            ScaleType = (int)m_ScaleTypeX2; Property.Get(Description, ID.ScaleTypeX2, ref ScaleType); m_ScaleTypeX2 = (eScaleType)ScaleType;
 
             // The three points are read with the same key names that GetDescriptionTagList writes.
             // Keep the two lists matched.

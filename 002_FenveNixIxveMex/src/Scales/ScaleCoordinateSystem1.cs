@@ -249,13 +249,14 @@ namespace FenveNix.IxveMex.Scales
             Property.Get(Description, ID.PhysicalDistanceValueX1, ref m_ReferenceDistanceValueX1);
             Property.Get(Description, ID.PhysicalDistanceValueX2, ref m_ReferenceDistanceValueX2);
             Property.Get(Description, ID.PhysicalDistanceUnitX, ref m_ReferenceDistanceUnitX);
-            int _ScaleType = 0;
+            int _ScaleType = (int)m_ScaleTypeX;
             Property.Get(Description, ID.ScaleTypeX, ref _ScaleType);
             m_ScaleTypeX = (eScaleType)_ScaleType;
 			Property.Get(Description, ID.PhysicalDistanceValueY1, ref m_ReferenceDistanceValueY1);
 			Property.Get(Description, ID.PhysicalDistanceValueY2, ref m_ReferenceDistanceValueY2);
 			Property.Get(Description, ID.PhysicalDistanceUnitY, ref m_ReferenceDistanceUnitY);
-			// Reuses the local that already holds the X scale type read above.
+			// Reuses the local, starting at the current Y scale type.
+			_ScaleType = (int)m_ScaleTypeY;
 			Property.Get(Description, ID.ScaleTypeY, ref _ScaleType);
 			m_ScaleTypeY = (eScaleType)_ScaleType;
 

@@ -278,16 +278,15 @@ namespace FenveNix.IxveMex.Scales
 
             Property.Get(Description, ID.PhysicalDistanceValueX1, ref m_ReferenceDistanceValueX1);
             Property.Get(Description, ID.PhysicalDistanceUnitX1, ref m_ReferenceDistanceUnitX1);
-            // Starts at 0, which is not a defined eScaleType member. If no number is written into
-            // it, the cast gives an undefined enum value.
-            int _ScaleType = 0;
+            // Starts at the current type, so a description without the key keeps it.
+            int _ScaleType = (int)m_ScaleTypeX1;
             Property.Get(Description, ID.ScaleTypeX1, ref _ScaleType);
             m_ScaleTypeX1 = (eScaleType)_ScaleType;
 
             Property.Get(Description, ID.PhysicalDistanceValueX2, ref m_ReferenceDistanceValueX2);
             Property.Get(Description, ID.PhysicalDistanceUnitX2, ref m_ReferenceDistanceUnitX2);
-            // The same local is reused for axis X2, so it still holds whatever was read for X1
-            // before this call.
+            // The same local is reused for axis X2, starting at that axis's current type.
+            _ScaleType = (int)m_ScaleTypeX2;
             Property.Get(Description, ID.ScaleTypeX2, ref _ScaleType);
             m_ScaleTypeX2 = (eScaleType)_ScaleType;
 

@@ -241,13 +241,14 @@ namespace FenveNix.IxveMex.Scales
 			Property.Get(Description, ID.ReferenceLineValue2, ref m_ReferenceLineValue2);
 			Property.Get(Description, ID.AngleOriginOffset, ref m_AngleOriginOffset);
 			Property.Get(Description, ID.AngleCounterClockWise, ref m_AngleCounterClockWise);
-			// One integer is reused for both enum keys; if ScaleType is absent from the
-			// description, the AngleInterval number read just before is cast to eScaleType.
-			Int32 i = 0;
+			// One integer is reused for both enum keys, each time starting at the current value,
+			// so a key absent from the description keeps it.
+			Int32 i = (Int32)m_AngleInterval;
 			Property.Get(Description, ID.AngleInterval, ref i);
 			// The number is cast without a range check, so an unknown value from the engine
 			// becomes an undefined enum member.
 			m_AngleInterval = (eAngleInterval)i;
+			i = (Int32)m_ScaleType;
 			Property.Get(Description, ID.ScaleType, ref i);
 			m_ScaleType = (eScaleType)i;
 			// The origin point is read here but never written back in GetDescriptionTagList, so it
