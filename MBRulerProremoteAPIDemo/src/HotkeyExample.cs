@@ -51,7 +51,7 @@ namespace MB_RulerPro_remote_API_Demo
         {
             switch (CommandID)
             {
-                case (int)(CmdID_MeasureLine):
+                case CmdID_MeasureLine:
                     FenveNix.IxveMex.MeasureInstruments.MeasureInstrument.StartSinglePointDefinitionMode(m_remoteAPI, 
                         FenveNix.IxveMex.MeasureInstruments.MeasureInstrument.eType.SingleLine,
                         "Hotkey: Step by Step", 

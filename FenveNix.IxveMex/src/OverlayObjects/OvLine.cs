@@ -136,7 +136,7 @@ namespace FenveNix.IxveMex.OverlayObjects
 
 			Property.Add(Description,ID.Color,Color);
 			// HandleSize is sent as a double although it is stored as an int.
-			Property.Add(Description,ID.HandleSize,(double)m_HandleSize);
+			Property.Add(Description,ID.HandleSize,m_HandleSize);
 			Property.Add(Description,ID.HandleStyle,m_HandleStyle);
 			Property.Add(Description,ID.A,A, CoordType);
 			Property.Add(Description,ID.B,B, CoordType);

@@ -131,7 +131,7 @@ namespace FenveNix.IxveMex.OverlayObjects
             Property.Add( Description, ID.FontName, m_FontName );
             Property.Add( Description, ID.FontColor, m_FontColor );
             // The font size is written as a double but read back into an int field in Update.
-            Property.Add( Description, ID.FontSize, (double)m_FontSize );
+            Property.Add( Description, ID.FontSize, m_FontSize );
             Property.Add( Description, ID.FontItalic, m_FontItalic );
             Property.Add( Description, ID.FontBold, m_FontBold );
         }

@@ -279,8 +279,8 @@ namespace FenveNix.IxveMex.Scales
             Property.Add(Description, ID.AngleCounterClockWise, AngleCounterClockWise);
             // Enums are sent as their underlying number converted to double, matching the integer
             // read back in Update.
-            Property.Add(Description, ID.AngleInterval, (double)Convert.ToInt32(AngleInterval));
-            Property.Add(Description, ID.ScaleType, (double)Convert.ToInt32(ScaleType));
+            Property.Add(Description, ID.AngleInterval, Convert.ToInt32(AngleInterval));
+            Property.Add(Description, ID.ScaleType, Convert.ToInt32(ScaleType));
             // Points are written in the coordinate kind chosen by CoordType, so the engine reads
             // either screen or absolute values for X1 and X2.
             Property.Add(Description, ID.X1, X1, CoordType);
