@@ -135,9 +135,9 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			Property.Get(Description, ID.ColorLine, ref m_ColorLine);
 			Property.Get(Description, ID.ColorHandle, ref m_ColorHandle);
 			for (int i=0; i<3; i++)
-                Property.Get(Description, string.Format(@ID.PointXOnCircle, (i + 1).ToString()), ref m_PointOnCircle[i]);
+                Property.Get(Description, string.Format(ID.PointXOnCircle, (i + 1).ToString()), ref m_PointOnCircle[i]);
             for (int i = 0; i < 2; i++)
-                Property.Get(Description, string.Format(@ID.PointXAnglePoint, (i + 1).ToString()), ref m_PointForAngle[i]);
+                Property.Get(Description, string.Format(ID.PointXAnglePoint, (i + 1).ToString()), ref m_PointForAngle[i]);
             // The result keys are r, U, A, s1, s2 and a. Here "a" is the angle, not an axis as in
             // Ellipse.
             Property.Get(Description, ID.r, ref m_Radius);
@@ -156,9 +156,9 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			Property.Add(Description, ID.ColorLine, ColorLine);
 			Property.Add(Description, ID.ColorHandle, ColorHandle);
 			for (int i=0; i<3; i++)
-                Property.Add(Description, string.Format(@ID.PointXOnCircle, (i+1).ToString()), PointOnCircle[i], CoordType);
+                Property.Add(Description, string.Format(ID.PointXOnCircle, (i+1).ToString()), PointOnCircle[i], CoordType);
 			for (int i=0; i<2; i++)
-                Property.Add(Description, string.Format(@ID.PointXAnglePoint,   (i+1).ToString()), PointForAngle[i], CoordType);
+                Property.Add(Description, string.Format(ID.PointXAnglePoint,   (i+1).ToString()), PointForAngle[i], CoordType);
 		}
 		/// <summary>
 		/// Handel a update coordinate message
@@ -168,9 +168,9 @@ namespace FenveNix.IxveMex.MeasureInstruments
 		{
 			base.CoordinateChanged(coord);
 			for(int i = 0; i < 3; i++)
-				UpdateCoordinate(m_PointOnCircle[i], string.Format(@ID.PointXOnCircle, (i+1).ToString()), ref coord);
+				UpdateCoordinate(m_PointOnCircle[i], string.Format(ID.PointXOnCircle, (i+1).ToString()), ref coord);
 			for(int i = 0; i < 2; i++)
-                UpdateCoordinate(m_PointForAngle[i], string.Format(@ID.PointXAnglePoint, (i+1).ToString()), ref coord);
+                UpdateCoordinate(m_PointForAngle[i], string.Format(ID.PointXAnglePoint, (i+1).ToString()), ref coord);
 		}
 		public override string ToString()
 		{

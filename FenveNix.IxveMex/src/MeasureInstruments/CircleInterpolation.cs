@@ -63,7 +63,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 		{
 			base.CoordinateChanged(coord);
 			for(int i = 0; i < m_PointOnCircle.Count; i++)
-				UpdateCoordinate(m_PointOnCircle[i], string.Format(@ID.PointXOnCircle, (i+1).ToString()), ref coord);
+				UpdateCoordinate(m_PointOnCircle[i], string.Format(ID.PointXOnCircle, (i+1).ToString()), ref coord);
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			ScreenCoordinate Temp = new ScreenCoordinate(this, 0, 0, 0, 0);
 			for (int i= 0; i<count; i++)
 			{
-                Property.Get(Description, string.Format(@ID.PointXOnCircle, (i + 1).ToString()), ref Temp);
+                Property.Get(Description, string.Format(ID.PointXOnCircle, (i + 1).ToString()), ref Temp);
                 // Only the Absolute and Screen X/Y are copied.
                 PointOnCircle[i].Absolute.X = Temp.Absolute.X;
 				PointOnCircle[i].Absolute.Y = Temp.Absolute.Y;
@@ -105,7 +105,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 		{
 			base.GetDescriptionTagList(CoordType, ref Description);
 			for (int i= 0; i<PointOnCircle.Count; i++)
-                Property.Add(Description, string.Format(@ID.PointXOnCircle, (i + 1).ToString()), PointOnCircle[i], CoordType);
+                Property.Add(Description, string.Format(ID.PointXOnCircle, (i + 1).ToString()), PointOnCircle[i], CoordType);
 		}
 		#region define constants
 		internal static class ID
