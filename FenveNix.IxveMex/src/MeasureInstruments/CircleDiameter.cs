@@ -73,7 +73,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
             {
                 // i+1 is already a string, so "{0:g}" has no effect; for i=0 this gives
                 // "Point1OnCircle".
-                UpdateCoordinate(m_PointOnCircle[i], String.Format("Point{0:g}OnCircle", (i + 1).ToString()), ref coord);
+                UpdateCoordinate(m_PointOnCircle[i], String.Format(ID.PointXOnCircle, (i + 1).ToString()), ref coord);
             }
 		}
 
@@ -83,7 +83,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			base.Update(Description);
             for (int i = 0; i < 2; i++)
             {
-                Property.Get(Description, String.Format("Point{0:g}OnCircle", (i + 1).ToString()), ref m_PointOnCircle[i]);
+                Property.Get(Description, String.Format(ID.PointXOnCircle, (i + 1).ToString()), ref m_PointOnCircle[i]);
             }
 		}
 
@@ -95,7 +95,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
             base.GetDescriptionTagList(CoordType, ref Description);
             for (int i = 0; i < 2; i++)
             {
-                Property.Add(Description, String.Format("Point{0:g}OnCircle", (i + 1).ToString()), PointOnCircle[i], CoordType);
+                Property.Add(Description, String.Format(ID.PointXOnCircle, (i + 1).ToString()), PointOnCircle[i], CoordType);
             }
         }
     }

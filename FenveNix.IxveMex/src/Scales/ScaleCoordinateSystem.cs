@@ -77,20 +77,18 @@ namespace FenveNix.IxveMex.Scales
         public ScreenCoordinate Origin
         {
             get { return m_Origin; }
-            // The name passed here is the same text as ID.Origin. Keep the two in step if either
-            // changes.
-            set { UpdateData("Origin", m_Origin, value, ref m_Origin); }
+            set { UpdateData(ID.Origin, m_Origin, value, ref m_Origin); }
         }
         
         public ScreenCoordinate X1
         {
             get { return m_X1; }
-            set { UpdateData("X1", m_X1, value, ref m_X1); }
+            set { UpdateData(ID.X1, m_X1, value, ref m_X1); }
         }
         public ScreenCoordinate X2
         {
             get { return m_X2; }
-            set { UpdateData("X2", m_X2, value, ref m_X2); }
+            set { UpdateData(ID.X2, m_X2, value, ref m_X2); }
         }
         
         public Double ReferenceDistanceValueX1
