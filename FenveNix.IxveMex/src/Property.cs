@@ -68,8 +68,7 @@ namespace FenveNix.IxveMex
         public static string GetString(string[] List, string SectionName)
         {
             string caption = "";
-            string result = Get(List, SectionName, ref caption);
-            return result;
+            return Get(List, SectionName, ref caption);
         }
 
         public static string Get(string[] List, string SectionName, ref bool Value)

@@ -444,11 +444,9 @@ namespace FenveNix.IxveMex.MeasureInstruments
         {
             // Formats as Name(GUID), with [ExtID] added only when ExtID is non-empty. For example,
             // "Line1(abc)[7]".
-            string infoString = this.Name + 
-                               "(" + this.GUID + ")" +
-                               (this.ExtID.Length > 0 ? "[" + this.ExtID + "]" : "");
-
-            return infoString;
+            return this.Name + 
+                   "(" + this.GUID + ")" +
+                   (this.ExtID.Length > 0 ? "[" + this.ExtID + "]" : "");
         }
         #endregion
 
