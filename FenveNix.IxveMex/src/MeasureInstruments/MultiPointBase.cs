@@ -129,28 +129,28 @@ namespace FenveNix.IxveMex.MeasureInstruments
 		public override void Update(string[] Description)
 		{
 			base.Update(Description);
-			int i = 0;
+			int count = 0;
 
-			// If PointCount is absent, i stays 0 and all existing points are removed.
-			Property.Get(Description, ID.PointCount, ref i);
+			// If PointCount is absent, count stays 0 and all existing points are removed.
+			Property.Get(Description, ID.PointCount, ref count);
 			Property.Get(Description, ID.ColorLine, ref m_ColorLine);
 			Property.Get(Description, ID.ColorHandle, ref m_ColorHandle);
 			// Existing ScreenCoordinate objects are kept and only extra ones are added or removed
 			// at the end, so references held by callers to surviving points stay valid.
-			if (i > m_Point.Count)
+			if (count > m_Point.Count)
 			{
-				while (i > m_Point.Count) m_Point.Add(new ScreenCoordinate(this, 0, 0, 0, 0));
+				while (count > m_Point.Count) m_Point.Add(new ScreenCoordinate(this, 0, 0, 0, 0));
 			}
 			else
 			{
-				while (i < m_Point.Count) m_Point.RemoveAt(m_Point.Count - 1);
+				while (count < m_Point.Count) m_Point.RemoveAt(m_Point.Count - 1);
 			}
 			// One temporary coordinate is reused for every point; its values are copied into the
 			// kept points instead of replacing them.
 			ScreenCoordinate sc = new ScreenCoordinate(this, 0, 0, 0, 0);
-			for (int j = 0; j < i; j++)
+			for (int j = 0; j < count; j++)
 			{
-				Property.Get(Description, string.Format("Point{0:g}", (j + 1).ToString()), ref sc);
+				Property.Get(Description, string.Format(ID.PointX, (j + 1).ToString()), ref sc);
 				// Assigning each axis through the setters notifies this instrument once per
 				// changed value.
 				Point[j].Absolute.X = sc.Absolute.X;
@@ -182,7 +182,7 @@ namespace FenveNix.IxveMex.MeasureInstruments
 			for (int i = 0; i < Point.Count; i++)
 			{
 				// Point keys are numbered from 1, so Point[0] is sent as Point1.
-				Property.Add(Description, string.Format("Point{0:g}", (i + 1).ToString()), Point[i], CoordType);
+				Property.Add(Description, string.Format(ID.PointX, (i + 1).ToString()), Point[i], CoordType);
 			}
 			Property.Add(Description, ID.MeasureDistanceToPoint, MeasureDistanceToPoint);
 			Property.Add(Description, ID.DistancePoint, DistancePoint, CoordType);
