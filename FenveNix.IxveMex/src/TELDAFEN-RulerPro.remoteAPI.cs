@@ -66,7 +66,7 @@ namespace FenveNix.IxveMex
         private Scale m_Scale;
 
         private int m_NextCommandID;
-        private Timer m_DelayedUpdateTime;
+        private Timer m_DelayedUpdateTimer;
         private EventReceiverForm m_EventReceiverForm;
 
         /// <summary>
@@ -105,12 +105,12 @@ namespace FenveNix.IxveMex
 
             m_EventReceiverForm = new EventReceiverForm(this);
             m_NextCommandID = 0;
-            m_DelayedUpdateTime = new System.Windows.Forms.Timer();
+            m_DelayedUpdateTimer = new System.Windows.Forms.Timer();
             // Commands are batched for 100 ms after the last one before being written, so a burst
             // of property sets becomes a single write.
-            m_DelayedUpdateTime.Interval = 100;
-            m_DelayedUpdateTime.Enabled = false;
-            m_DelayedUpdateTime.Tick += new EventHandler(m_DelayedUpdateTime_Tick);
+            m_DelayedUpdateTimer.Interval = 100;
+            m_DelayedUpdateTimer.Enabled = false;
+            m_DelayedUpdateTimer.Tick += new EventHandler(m_DelayedUpdateTimer_Tick);
 
             // Reads the current state right away; if the tool is not running this returns false
             // and the lists stay empty.
@@ -122,7 +122,7 @@ namespace FenveNix.IxveMex
         public void Dispose()
         {
             // Ends the batching timer and the hidden receiver window with its timers.
-            m_DelayedUpdateTime.Dispose();
+            m_DelayedUpdateTimer.Dispose();
             m_EventReceiverForm.Dispose();
         }
         #endregion
@@ -135,10 +135,10 @@ namespace FenveNix.IxveMex
             return (m_EventReceiverForm.WelmeVanWindowHandle != 0);
         }
         
-        private void m_DelayedUpdateTime_Tick(object sender, EventArgs e)
+        private void m_DelayedUpdateTimer_Tick(object sender, EventArgs e)
         {
             // Stop the timer before writing so a batch is sent only once.
-            m_DelayedUpdateTime.Enabled = false;
+            m_DelayedUpdateTimer.Enabled = false;
             WriteDataForWelmeVan(m_CollectData);
             m_CollectData = "";
         }
@@ -395,7 +395,7 @@ namespace FenveNix.IxveMex
 
             // Restarting the timer on every call delays the flush until 100 ms after the last
             // command.
-            m_DelayedUpdateTime.Enabled = false;
+            m_DelayedUpdateTimer.Enabled = false;
             if (m_CollectData.Length == 0)
             {
                 m_CollectData = txt;
@@ -409,11 +409,11 @@ namespace FenveNix.IxveMex
             // for the timer.
             if (m_CollectData.Length > 60000)
             {
-                m_DelayedUpdateTime_Tick(null, null);
+                m_DelayedUpdateTimer_Tick(null, null);
             }
             else
             {
-                m_DelayedUpdateTime.Enabled = true;
+                m_DelayedUpdateTimer.Enabled = true;
             }
         }
 
