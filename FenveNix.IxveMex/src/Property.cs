@@ -22,7 +22,7 @@ namespace FenveNix.IxveMex
         /// <summary>
         /// Separates the tags of a command, as in "OVERLAYOBJECT|Mode=change|...".
         /// </summary>
-        public const string KVdelimiter = "|";
+        public const string KVdelimiter = ProtokollBase.VALSEP;
         #endregion
 
         #region Has Tag
